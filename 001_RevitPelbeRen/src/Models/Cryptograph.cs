@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace Revit.PelbeRen.Models
+{
+    internal class Cryptograph
+    {
+        [JsonProperty("Name")]
+        public string Name { get; private set; }
+
+        [JsonProperty("Value")]
+        public string Value { get; private set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace Revit.PelbeRen.Models
+{
+    internal class HttpPaths
+    {
+        [JsonProperty("BaseAddress")]
+        public string BaseAddress { get; private set; }
+
+        [JsonProperty("UsersGF")]
+        public string UsersGF { get; private set; }
+    }
+}

@@ -1,0 +1,40 @@
+/*
+ * Builds fixed 400 by 250 message windows but does not show them; callers call ShowDialog
+ * themselves. A window is built either from plain text or from an ErrorCode's title, description
+ * and code.
+ */
+using Prism.Ioc;
+using Revit.ObleVex.Models.Errores;
+using Revit.ObleVex.Models.Windows;
+using System.Windows;
+
+namespace Revit.ObleVex.Services
+{
+    internal class WindowService
+    {
+        /// <summary>
+        /// codeError defaults to -1, the value callers pass when there is no error code.
+        /// </summary>
+        internal static Window CreateMessageWindow(string message, string description, int codeError = -1)
+        {
+            var windowMessage = new MessageWindow(message, description, codeError)
+            {
+                Width = 400,
+                Height = 250,
+            };
+
+            return windowMessage;
+        }
+
+        internal static Window CreateMessageWindow(ErrorCode errorCode)
+        {
+            var windowMessage = new MessageWindow(errorCode.Title, errorCode.Description, errorCode.Code)
+            {
+                Width = 400,
+                Height = 250,                
+            };
+
+            return windowMessage;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using PelbeRenWatcher.Services;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Pipes;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace PelbeRenWatcher.Models
+{
+    internal class ServerTray
+    {
+        public async Task StartPipeServer(HostService hostService)
+        {
+            _hostService = hostService;
+
+            NamedPipeServerStream server = new NamedPipeServerStream("TrayAppPipe", PipeDirection.InOut);
+
+            await server.WaitForConnectionAsync();
+
+            using (StreamReader reader = new StreamReader(server))
+            {
+                StreamWriter writer = new StreamWriter(server) { AutoFlush = true };
+                using (writer)
+                {
+                    string command = await reader.ReadLineAsync();
+
+                    if (command == "UpdatePelbeRen")
+                    {
+                        try
+                        {
+                            UpdatePelbeRen();
+                            Environment.Exit(0);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show($"Ошибка при обновлении плагина PelbeRen. Перезапустите Revit и попробуйте снова.");
+
+                        }
+                    }
+                }
+            }
+
+        }
+
+        public void UpdatePelbeRen()
+        {
+            string ProcessName = "Revit";
+
+            Process[] processesRevit = Process.GetProcessesByName(ProcessName);
+
+            foreach (Process process in processesRevit)
+            {
+                process.Kill();
+            }
+
+            Thread.Sleep(3000);
+
+            DownloadFilesFromServer();
+
+        }
+
+        private void DownloadFilesFromServer()
+        {
+            _hostService.DownloadAllFiles(_paths_to_pelberen_dll);
+        }
+
+        List<string> _paths_to_pelberen_dll = Paths.GetAllPaths();
+
+        HostService _hostService = null;
+    }
+}

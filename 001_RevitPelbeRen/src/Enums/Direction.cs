@@ -1,4 +1,4 @@
-namespace Revit.PelbeRen.Enums
+namespace Revit.ObleVex.Enums
 {
     /// <summary>
     /// Vertical is 0, so it is the default value of an unset field.

@@ -1,4 +1,4 @@
-namespace Revit.PelbeRen.Enums
+namespace Revit.ObleVex.Enums
 {
     /// <summary>
     /// None is last, so its numeric value is 3.

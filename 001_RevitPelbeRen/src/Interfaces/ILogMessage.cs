@@ -1,6 +1,6 @@
 using System;
 
-namespace Revit.PelbeRen.Interfaces
+namespace Revit.ObleVex.Interfaces
 {
     /// <summary>
     /// Implementers receive the exception itself and decide how to record it.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Revit.PelbeRen.Models
+namespace Revit.ObleVex.Models.Http
 {
     internal class HttpPaths
     {

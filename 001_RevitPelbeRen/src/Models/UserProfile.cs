@@ -1,9 +1,9 @@
 using Newtonsoft.Json;
-using Revit.PelbeRen.Enums;
+using Revit.ObleVex.Enums;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Revit.PelbeRen.Models
+namespace Revit.ObleVex.Models.UserProfileModels
 {
     internal class FlowButton
     {
@@ -59,7 +59,7 @@ namespace Revit.PelbeRen.Models
             }
             else
             {
-                PathToIcon = path ?? "pack://application:,,,/Revit.PelbeRen;component/Images/Icons/dontHaveImageSource.ico";
+                PathToIcon = path ?? "pack://application:,,,/Revit.ObleVex;component/Images/Icons/dontHaveImageSource.ico";
             }
             IndexRow = indexRow;
             IndexColumn = indexColumn;

@@ -4,7 +4,7 @@ using Autodesk.Revit.UI;
 
 using System.Windows.Media.Imaging;
 
-namespace Revit.PelbeRen.UiApp
+namespace Revit.ObleVex.UiApp
 {
     /// <summary>
     /// Класс хранит данные по кнопкам, создаваемых в интерфейсе Revit

@@ -1,4 +1,4 @@
-namespace Revit.PelbeRen.Common
+namespace Revit.ObleVex.Models.Errores
 {
     /// <summary>
     /// Api Error model class 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 
 
-namespace Revit.PelbeRen.Models
+namespace Revit.ObleVex.Models.Paths
 {
     /// <summary>
     /// Static Class Create Paths for the plugin extension

@@ -8,7 +8,6 @@
 using Autodesk.Revit.DB;
 
 using Revit.ObleVex.Models;
-using Revit.ObleVex.Models.ErrorCodeModels;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;

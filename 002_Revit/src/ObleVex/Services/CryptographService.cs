@@ -94,7 +94,7 @@ namespace Revit.ObleVex.Services
 
         internal static string CryptPassword(string password)
         {
-            return BCrypt.Net.BCrypt.HashPassword(password, BCrypt.Net.SaltRevision.Revision2B);
+            return BCrypt.Net.BCrypt.HashPassword(password, BCrypt.Net.BCrypt.GenerateSalt(11, 'b'));
         }
 
         internal static bool CheckPassword(string password, string hashedPassword)

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using Revit.ObleVex.Models.Paths;
-using Revit.ObleVex.Models.Secrets;
+using PelbeRenWatcher.Models;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -49,7 +49,7 @@ namespace Revit.ObleVex.Services
         {
             if (IsConnected())
            {
-                FtpListItem[] items = _ftpClient.GetListing(remotePath, FtpListOption.DerefLinks);
+                FtpListItem[] items = _ftpClient.GetListing(remotePath, FtpListOption.Auto);
                 return items?.ToList();
            }
             return null;

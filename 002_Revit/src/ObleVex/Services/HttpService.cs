@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Revit.ObleVex.Models.EnumData;
 using Revit.ObleVex.Models.Errores;
 using Revit.ObleVex.Models.Http;
 using Revit.ObleVex.Models.Licensing;

@@ -4,6 +4,7 @@
  * elsewhere.
  */
 using Newtonsoft.Json;
+using PelbeRenWatcher.Models;
 using Revit.ObleVex.Models.Licensing;
 using Revit.ObleVex.Models.LogMessage;
 using Revit.ObleVex.Models.Paths;

@@ -4,6 +4,7 @@
  * local version file the plugin check uses. Update hands the download to HostService.
  */
 using Newtonsoft.Json;
+using PelbeRenWatcher.Models;
 using Revit.ObleVex.Models.Licensing;
 using Revit.ObleVex.Models.LogMessage;
 using Revit.ObleVex.Models.Paths;
@@ -32,9 +33,9 @@ namespace Revit.ObleVex.Services
                     var actualVersionAsString = File.ReadAllText(pathActualVersionFile);
                     var actualVersionPlugin = JsonConvert.DeserializeObject<ActualVersion>(actualVersionAsString);
 
-                    // Only the Watcher field of the file is used; VersionService reads the
+                    // Only the Handler field (the watcher's version) of the file is used; VersionService reads the
                     // plugin's own version from the same file.
-                    return actualVersionPlugin.Watcher;
+                    return actualVersionPlugin.Handler;
                 }
                 catch (Exception ex)
                 {

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
+using Revit.ObleVex;
 using Revit.PelbeRen.Commands.PelbeRenSettingCommand;
 
 namespace Revit.PelbeRen.Commands.PelbeRenCommand.Views

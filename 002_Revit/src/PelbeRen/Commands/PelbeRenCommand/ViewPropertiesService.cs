@@ -10,7 +10,6 @@ using System;
 using System.Linq;
 using Revit.ObleVex;
 using Revit.ObleVex.Models.UserProfileModels;
-using Revit.ObleVex.UserProfile.Input.WithdrawalButtonsProfileWithCategoties;
 
 namespace Revit.PelbeRen.Commands.PelbeRenCommand
 {

@@ -12,7 +12,7 @@ using Autodesk.Revit.UI;
 using Prism.Commands;
 using Prism.Mvvm;
 
-using Revit.PelbeRen.Commands.PelbeRenCommand.View;
+using Revit.PelbeRen.Commands.PelbeRenCommand.Views;
 
 using Revit.ObleVex;
 using Revit.ObleVex.Models.UserProfileModels;

@@ -74,7 +74,7 @@ namespace PelbeRenWatcher
             {
                 string remotePath = "/pelberen_common/";
                 string pelbeRen_watcher_remotePath = "/pelberen_watcher/";
-                string actualVersion = _hostService.GetVersionFileDll(remotePath, "Revit.PelbeRen.dll");
+                string actualVersion = _hostService.GetVersionFileDll(remotePath, "Revit.ObleVex.dll");
                 string pelbeRen_watcher = _hostService.GetVersionFileDll(pelbeRen_watcher_remotePath, "PelbeRenWatcher.exe");
                 string description = "";
 
@@ -119,7 +119,7 @@ namespace PelbeRenWatcher
                 {
                     string remotePath = "/pelberen_common/";
                     string pelbeRen_watcher_remotePath = "/pelberen_watcher/";
-                    string actualVersion = _hostService.GetVersionFileDll(remotePath, "Revit.PelbeRen.dll");
+                    string actualVersion = _hostService.GetVersionFileDll(remotePath, "Revit.ObleVex.dll");
                     string pelbeRen_watcher = _hostService.GetVersionFileDll(pelbeRen_watcher_remotePath, "PelbeRenWatcher.exe");
                     string description = "";
 

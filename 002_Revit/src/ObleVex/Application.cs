@@ -41,12 +41,12 @@ namespace Revit.ObleVex
         {
             _licensingService = new LicensingService();
 
-            // A failed hook check is logged and stops loading before the version is recorded or
-            // any ribbon item is made.
+            // A failed hook check is logged to the log of the host's version and stops loading
+            // before the version is recorded or any ribbon item is made.
             if (!ManagerModelHook.IsValid())
             {
                 Exception ex = new Exception("Manager hook is not available");
-                LoggerService.SendLogMessage(new Models.LogMessage.LogMessageToFile(Paths.GetPathLogFile(GlobalDataApplication.CurrentRevitVersion)), ex);
+                LoggerService.SendLogMessage(new Models.LogMessage.LogMessageToFile(Paths.GetPathLogFile(application.ControlledApplication.VersionNumber)), ex);
                 return Result.Cancelled;
             }
 

@@ -8,3 +8,9 @@ namespace System.Windows.Media
 {
     public abstract class ImageSource { }
 }
+
+// Named by a field of WrapRevitRibbonItem (the ribbon walk of RevitCommandService).
+namespace System.Windows.Media.Imaging
+{
+    public class BitmapImage : ImageSource { }
+}

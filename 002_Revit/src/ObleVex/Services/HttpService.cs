@@ -15,8 +15,8 @@ namespace Revit.ObleVex.Services
     internal class HttpService
     {
         private HttpClient _httpClient;
-        private string _baseUrl = Paths.BASE_URL;
-        private string _basePrivatelUrl = Paths.BASE_PRIVATE_URL;
+        private string _baseUrl = EmbededResourceService.GetEmbeddedHttpPaths().BaseAddress;
+        private string _basePrivatelUrl = EmbededResourceService.GetEmbeddedHttpPaths().UsersGF;
 
 
         public HttpService()

@@ -265,7 +265,7 @@ namespace Revit.ObleVex.Services
             string actualVersion = VersionService.GetActualVersion().Version;
             string description = VersionService.GetActualVersion().Description;
 
-            if (string.Compare(actualVersion, currentVersionPlagin, StringComparison.OrdinalIgnoreCase) > 0)
+            if (CompareVersions(actualVersion, currentVersionPlagin) > 0)
             {
                 string update_message_first = "В процессе обновления PelbeRen все активные сеансы Revit будут завершены. Убедитесь, что все файлы сохранены!";
 
@@ -309,7 +309,7 @@ namespace Revit.ObleVex.Services
         /// </summary>
         internal void CheckUpdateWatcher()
         {
-            // Uses the same text comparison as the plugin check, but asks for no confirmation. A
+            // Uses the same comparison as the plugin check, but asks for no confirmation. A
             // missing or unreadable helper executable gives an empty current version, so any
             // non-empty listed version triggers Update.
             WatcherService watcherService = new WatcherService();
@@ -317,10 +317,21 @@ namespace Revit.ObleVex.Services
             string actualVersionWatcher = watcherService.GetActualVersion();
 
 
-            if (string.Compare(actualVersionWatcher, currentVersionWatcher, StringComparison.OrdinalIgnoreCase) > 0 )
+            if (CompareVersions(actualVersionWatcher, currentVersionWatcher) > 0 )
             {
                 watcherService.Update();
             }
+        }
+
+        /// <summary>
+        /// Numeric comparison ranks 1.10 above 1.9. If either string is not a version, the
+        /// comparison falls back to ordinal text order.
+        /// </summary>
+        internal static int CompareVersions(string actualVersion, string currentVersion)
+        {
+            return Version.TryParse(actualVersion, out Version actual) && Version.TryParse(currentVersion, out Version current)
+                ? actual.CompareTo(current)
+                : string.Compare(actualVersion, currentVersion, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

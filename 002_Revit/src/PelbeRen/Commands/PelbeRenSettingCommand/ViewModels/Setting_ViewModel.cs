@@ -450,10 +450,10 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             else
             {
                 var profileCount = GlobalDataApplication.CurrentUserProfiles.FlowProfiles.Count;
-                // The check runs on the count before adding, so a profile can be added while there
-                // are at most five. With five profiles (indices 0 to 4), the new one gets index 5
-                // and the list grows to six; any further attempt shows the overflow message.
-                if (profileCount <= 5)
+                // The check runs on the count before adding, so a profile can be added only while
+                // there are fewer than five. With five profiles (indices 0 to 4), the attempt shows
+                // the overflow message.
+                if (profileCount < 5)
                 {
                     // The grid still shows the old profile, so it is written back first, while
                     // CurrentFlowProfile still points at that profile. This must also happen

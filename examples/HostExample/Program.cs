@@ -1,7 +1,8 @@
 /*
  * Does the host's part for the add-in where no Revit is installed, using the Revit stand-in: reads
  * the .addin manifest, loads the class it names, calls OnStartup, raises a document event and
- * calls OnShutdown. The add-in shows WPF windows, so this runs on Windows (.NET Framework 4.8).
+ * calls OnShutdown. The add-in shows WPF windows, so this runs on Windows (.NET Framework 4.8), and
+ * like Revit it creates the WPF application first, which registers the pack: URIs of the add-in's icons.
  * Usage: HostExample <path to Revit.ObleVex.addin> [Revit version, default 2024]
  */
 using Autodesk.Revit.ApplicationServices;
@@ -24,6 +25,7 @@ namespace HostExample
 
             Type type = Assembly.LoadFrom(assemblyPath).GetType(addIn.Element("FullClassName").Value, true);
             var addInApplication = (IExternalApplication)Activator.CreateInstance(type, true);
+            new System.Windows.Application { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
 
             var controlledApplication = new ControlledApplication(new Application(args.Length > 1 ? args[1] : "2024"));
             var uiControlledApplication = new UIControlledApplication(controlledApplication);

@@ -39,9 +39,9 @@ namespace Revit.ObleVex.Services
                 string userProfilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                 string directoryPath = Path.Combine(userProfilePath, "PelbeRen", "Watcher");
                 string pathToDll = Path.Combine(directoryPath, model.ModelName);
-                // A successful LoadFrom leaves the assembly loaded in the process; true means only
-                // that loading did not throw.
-                System.Reflection.Assembly.LoadFrom(pathToDll);
+                // Loaded from its bytes, so the file stays free for the watcher's update; the
+                // assembly stays loaded in the process, and true means only that loading did not throw.
+                System.Reflection.Assembly.Load(File.ReadAllBytes(pathToDll));
 
                 return true;
             }

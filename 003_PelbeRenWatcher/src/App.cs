@@ -98,6 +98,12 @@ namespace PelbeRenWatcher
                         }
                     }
                 }
+                else
+                {
+                    // Nothing recorded yet: record the host's versions, as the timer does, and show them.
+                    _fileService.UpdateActualVersionFile(actualVersion, pelbeRen_watcher, description);
+                    System.Windows.MessageBox.Show($"Актуальная версия: {actualVersion}");
+                }
 
 
             }

@@ -25,7 +25,7 @@ namespace Revit.PelbeRen.Services
             var assemblyName = assembly.GetManifestResourceNames().FirstOrDefault(it => it.Contains(targetFileName));
 
             // Проверка: есть ли такой файл в сборке
-            using (Stream stream = assembly.GetManifestResourceStream(assemblyName))
+            using (Stream stream = assemblyName == null ? null : assembly.GetManifestResourceStream(assemblyName))
             {
                 if (stream == null) throw new FileNotFoundException("Embedded resource not found", targetFileName);
 

@@ -21,7 +21,9 @@ namespace Revit.PelbeRen.Services
             {
                 var secretData = JsonConvert.DeserializeObject<SecretData>(secret);
                 _ftpClient = new FtpClient(secretData.Host, secretData.Username, secretData.Password);
-                ConnectClient();
+                // An unreachable host is logged and does not stop the add-in's start.
+                try { ConnectClient(); }
+                catch (Exception ex) { LoggerService.SendLogMessage(new LogMessageToFile(Paths.GetPathLogFile(GlobalDataApplication.CurrentRevitVersion)), ex); }
             }
         }
         internal void ConnectClient()
@@ -84,6 +86,7 @@ namespace Revit.PelbeRen.Services
             }
             catch (Exception ex)
             {
+                LoggerService.SendLogMessage(new LogMessageToFile(Paths.GetPathLogFile(GlobalDataApplication.CurrentRevitVersion)), ex);
             }
         }
     }

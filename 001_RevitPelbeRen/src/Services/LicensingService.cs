@@ -200,7 +200,10 @@ namespace Revit.PelbeRen.Services
             string actualVersion = VersionService.GetActualVersion().Item1;
             string description = VersionService.GetActualVersion().Item2;
 
-            if (string.Compare(actualVersion, currentVersion, StringComparison.OrdinalIgnoreCase) > 0)
+            // Numeric comparison ranks 1.10 above 1.9; text that is no version is compared as text.
+            if ((Version.TryParse(actualVersion, out Version actual) && Version.TryParse(currentVersion, out Version current)
+                ? actual.CompareTo(current)
+                : string.Compare(actualVersion, currentVersion, StringComparison.OrdinalIgnoreCase)) > 0)
             {
                 string startDescription = "В процессе обновления PelbeRen все активные сеансы Revit будут завершены. Убедитесь, что все файлы сохранены!";
                 var windowStart = new UpdateMessageWindow(actualVersion, startDescription, false);
@@ -238,7 +241,9 @@ namespace Revit.PelbeRen.Services
 
             var currentVersion = version.GetCurrentVersion();
             var actualVersion = version.GetActualVersion();
-            if (string.Compare(actualVersion, currentVersion, StringComparison.OrdinalIgnoreCase) > 0)
+            if ((Version.TryParse(actualVersion, out Version actual) && Version.TryParse(currentVersion, out Version current)
+                ? actual.CompareTo(current)
+                : string.Compare(actualVersion, currentVersion, StringComparison.OrdinalIgnoreCase)) > 0)
             {
                 version.Update();
             }

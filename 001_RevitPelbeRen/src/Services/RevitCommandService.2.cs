@@ -68,7 +68,7 @@ namespace Revit.PelbeRen.Services
                 }
                 else if (nextItemCollection is RibbonButton)
                 {
-                    if (wrapRevitRibbons.FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) == null)
+                    if (wrapRevitRibbons.Concat(result).FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) == null)
                     {
                         result.Add(new WrapRevitRibbonItem(nextItemCollection.AutomationName, nextItemCollection.Id,
                         nextItemCollection.Image, nextItemCollection.Cookie));

@@ -64,7 +64,7 @@ namespace Revit.PelbeRen.Services
 
                 if (nextItemCollection is RibbonButton)
                 {
-                    if (wrapRevitRibbons.FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) is null)
+                    if (wrapRevitRibbons.Concat(resulItemsCollection).FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) is null)
                     {
                         resulItemsCollection.Add(new WrapRevitRibbonItem(nextItemCollection.AutomationName, nextItemCollection.Id, nextItemCollection.Image, nextItemCollection.Cookie));
                     }

@@ -32,8 +32,9 @@ namespace PelbeRenWatcher.Models
                     {
                         try
                         {
-                            UpdatePelbeRen();
-                            Environment.Exit(0);
+                            // A failed update leaves its error in the progress window until the user closes it.
+                            if (UpdatePelbeRen())
+                                Environment.Exit(0);
                         }
                         catch (Exception ex)
                         {
@@ -46,7 +47,7 @@ namespace PelbeRenWatcher.Models
 
         }
 
-        public void UpdatePelbeRen()
+        public bool UpdatePelbeRen()
         {
             string ProcessName = "Revit";
 
@@ -59,13 +60,13 @@ namespace PelbeRenWatcher.Models
 
             Thread.Sleep(3000);
 
-            DownloadFilesFromServer();
+            return DownloadFilesFromServer();
 
         }
 
-        private void DownloadFilesFromServer()
+        private bool DownloadFilesFromServer()
         {
-            _hostService.DownloadAllFiles(_paths_to_pelberen_dll);
+            return _hostService.DownloadAllFiles(_paths_to_pelberen_dll);
         }
 
         List<string> _paths_to_pelberen_dll = Paths.GetAllPaths();

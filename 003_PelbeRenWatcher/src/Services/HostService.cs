@@ -108,8 +108,7 @@ namespace PelbeRenWatcher.Services
                 wnd.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                 wnd.Show();
 
-                vm.StartUpdatePlugin();
-                return true;
+                return vm.StartUpdatePlugin();
             }
             catch (Exception ex)
             {

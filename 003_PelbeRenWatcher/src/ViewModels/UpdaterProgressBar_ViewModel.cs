@@ -107,7 +107,7 @@ namespace PelbeRenWatcher.ViewModels
             OnCloseWindow();
         }
 
-        internal void StartUpdatePlugin()
+        internal bool StartUpdatePlugin()
         {
             try
             {
@@ -137,12 +137,14 @@ namespace PelbeRenWatcher.ViewModels
                             System.Windows.Threading.DispatcherPriority.Background);
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 DescriptionText = $"Ошибка.\n{ex.Message}";
                 OpacityProgressBar = 0;
                 OpacityButton = 100;
+                return false;
             }
         }
 

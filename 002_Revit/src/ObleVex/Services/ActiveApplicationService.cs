@@ -32,7 +32,7 @@ namespace Revit.ObleVex.Services
                     // The returned thread id is discarded; only the out process id is used.
                     GetWindowThreadProcessId(hwnd, out uint pid);
                     // Throws if the process has already exited; the catch below handles that case.
-                    Process p = Process.GetProcessById((int)pid);
+                    using Process p = Process.GetProcessById((int)pid);
                     return p.ProcessName;
                 }
                 return string.Empty;

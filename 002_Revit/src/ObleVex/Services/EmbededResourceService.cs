@@ -16,7 +16,7 @@ namespace Revit.ObleVex.Services
             var assembly = Assembly.GetExecutingAssembly();
             var resourceName = assembly.GetManifestResourceNames().FirstOrDefault(it => it.Contains(targetFileName));
 
-            using var stream = assembly.GetManifestResourceStream(resourceName);
+            using var stream = resourceName == null ? null : assembly.GetManifestResourceStream(resourceName);
 
             if (stream == null)
                 throw new FileNotFoundException("Embedded resource not found", targetFileName);

@@ -23,7 +23,9 @@ namespace Revit.ObleVex.Services
             {
                 var secretData = JsonConvert.DeserializeObject<SecretData>(json);
                 _ftpClient = new FtpClient(secretData.Host, secretData.Username, secretData.Password);
-                ConnectClient();
+                // An unreachable host is logged and does not stop the add-in's start.
+                try { ConnectClient(); }
+                catch (Exception ex) { LoggerService.SendLogMessage(new Models.LogMessage.LogMessageToFile(Paths.GetPathLogFile(GlobalDataApplication.CurrentRevitVersion)), ex); }
             }
         }
 
@@ -91,7 +93,7 @@ namespace Revit.ObleVex.Services
             }
             catch (Exception ex)
             { 
-            
+                LoggerService.SendLogMessage(new Models.LogMessage.LogMessageToFile(Paths.GetPathLogFile(GlobalDataApplication.CurrentRevitVersion)), ex);
             }
            
         }

@@ -102,9 +102,9 @@ namespace Revit.ObleVex.Services
                     // Если объект является кнопкой, то добавляем данные в список
                     if (nextItemCollection is RibbonButton)
                     {
-                        // This check looks only at the list passed in, not at buttons this same
-                        // call has already added.
-                        if (wrapRevitRibbons.FirstOrDefault(it => (it.ButtonID == nextItemCollection.Id)) == null)
+                        // Checks the list passed in and the buttons this same call has already
+                        // added, so a button met twice at this level is returned once.
+                        if (wrapRevitRibbons.Concat(wrapRevitRibbonItems).FirstOrDefault(it => (it.ButtonID == nextItemCollection.Id)) == null)
                         {
                             wrapRevitRibbonItems.Add(new(nextItemCollection.AutomationName, nextItemCollection.Id, nextItemCollection.Image, nextItemCollection.Cookie));
                         }

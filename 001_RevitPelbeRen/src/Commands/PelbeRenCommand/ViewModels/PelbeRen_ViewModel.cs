@@ -144,15 +144,15 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.ViewModels
         }
         /// <summary>
         /// Clears the open flag before posting, so a command run from the panel is not blocked by
-        /// it. A null or unknown id, or one Revit refuses to post, shows an info message; an empty
-        /// string does nothing.
+        /// it. An unknown id, or one Revit refuses to post, shows an info message; a null or empty
+        /// id does nothing.
         /// </summary>
         private void ExecuteRevitCommandId(string commandId)
         {
             GlobalDataApplication.PelbeRenViewIsOpening = false;
             try
             {
-                if (commandId != "")
+                if (!string.IsNullOrEmpty(commandId))
                 {
                     RevitCommandId id = RevitCommandId.LookupCommandId(commandId);
                     if (id != null &&

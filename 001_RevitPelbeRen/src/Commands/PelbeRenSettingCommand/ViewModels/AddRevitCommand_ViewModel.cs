@@ -67,9 +67,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             {
                 _filterText = value;
                 RaisePropertyChanged("FilterText");
-                // A null or empty filter shows the full list itself rather than a filtered copy.
-                // Setting FilterText does not look at IsCheckedOnly, so typing replaces a
-                // checked-only view.
+                // While "checked only" is on the text is ignored, so typing keeps the checked-only
+                // view. Otherwise a null or empty filter shows the full list itself rather than a
+                // filtered copy.
+                if (IsCheckedOnly)
+                {
+                    return;
+                }
                 if (value != null && value.Length > 0)
                 {
                     RevitCommandSource = GetFilteresRevitCommand(_allRevitCommands, value);
@@ -148,7 +152,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 // matched back by ID.
                 if (revitRibbonItem.ButtonID != null && revitRibbonItem.ButtonID != string.Empty)
                 {
-                    // An item without an ImageSource passes an empty path into the relative Uri.
+                    // An item without an ImageSource passes an empty path, and its box gets no icon.
                     CheckBox checkBox = CreateCustomCheckBox(revitRibbonItem.ButtonName, revitRibbonItem.ImageSource?.ToString() ?? string.Empty);
                     checkBox.Tag = revitRibbonItem;
                     checkBox.Style = (Style)_resourceDictionary["checkBox_common"];
@@ -228,11 +232,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             // 创建 Image 对象
             Image image = new Image
             {
-                Source = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)),
                 Width = 20,
                 Height = 20,
                 Margin = new Thickness(5)
             };
+            // An icon that cannot be loaded, such as an empty path, leaves the image empty.
+            try { image.Source = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)); }
+            catch (Exception) { }
 
             // 创建 TextBlock 对象
             TextBlock textBlock = new TextBlock

@@ -214,6 +214,8 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         var inputProfileName = profileNameWindow.AddedProfileName;
         GlobalDataApplication.CurrentFlowProfile.Name = inputProfileName;
         FlowProfileName = inputProfileName;
+        // Pending slot edits are written into the profile before the view is reloaded from it.
+        if (_isChangeFlowProfile) SaveFlowProfile(FlowProfileName, ViewButtonProperties);
         _viewPropertiesService?.SetViewActiveFlowProfile(GlobalDataApplication.CurrentFlowProfile);
       }
       else
@@ -241,9 +243,9 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
       else
       {
         int profileCount = GlobalDataApplication.CurrentUserProfiles.FlowProfiles.Count;
-        // The check uses the count before the add, so up to six profiles can exist: with five
-        // profiles the count is 5, passes, and a sixth is added with Index 5.
-        if (profileCount <= 5)
+        // The check uses the count before the add, so up to five profiles can exist: with five
+        // profiles the count is 5 and the overflow message is shown.
+        if (profileCount < 5)
         {
           // The grid of the profile being left is saved first, because the view is about to be
           // reloaded with the new empty profile and its edits would otherwise be lost. This
@@ -936,14 +938,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
     }
 
     /// <summary>
-    /// Escape closes without saving or reloading, so in-memory edits remain in the global data,
-    /// unlike Cancel.
+    /// Escape acts as Cancel: it reloads the stored profiles and closes without saving.
     /// </summary>
     internal void EscDown(object s, System.Windows.Input.KeyEventArgs e)
     {
       if (e.Key == Key.Escape)
       {
-        OnCloseWindow();
+        OnCancelSettingCommand();
       }
     }
   }

@@ -186,8 +186,9 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.ViewModels
 
             try
             {
-                // An empty id means the cell has no command, and the call does nothing further.
-                if (commandId != "")
+                // An empty id, or none when the profile has no button at the cell, means the cell
+                // has no command, and the call does nothing further.
+                if (!string.IsNullOrEmpty(commandId))
                 {
                     // PostCommand only queues the command; Revit runs it once control goes back to
                     // it. A lookup that finds nothing, or a command Revit won't accept now, shows

@@ -2,9 +2,9 @@
  * Backs a picker dialog in which at most one host ribbon command can be ticked. The constructor
  * turns each wrapped command with a non-empty id into a themed CheckBox. Each box shows an icon
  * and the name and carries the command in its Tag. The boxes are kept in _allRevitCommands, and
- * RevitCommandSource holds the subset the view shows, rebuilt whenever FilterText or IsCheckedOnly
- * changes. Ticking a box clears the others. Save or Cancel sets WrapRevitRibbonItem as the
- * dialog's result, then raises CloseWindow so the view can close itself.
+ * RevitCommandSource holds the subset the view shows, rebuilt whenever IsCheckedOnly changes, or
+ * FilterText while that option is off. Ticking a box clears the others. Save or Cancel sets
+ * WrapRevitRibbonItem as the dialog's result, then raises CloseWindow so the view can close itself.
  */
 using System;
 using System.Linq;
@@ -112,8 +112,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             {
                 this._filterText = value;
                 RaisePropertyChanged("FilterText");
-                // Non-empty text filters the full list of boxes case-insensitively; null or empty
-                // text shows the full list as is.
+                // While only ticked boxes are shown the text is ignored, as when that option was
+                // switched on. Otherwise non-empty text filters the full list of boxes
+                // case-insensitively; null or empty text shows the full list as is.
+                if (this.IsCheckedOnly)
+                {
+                    return;
+                }
                 if (value != null && value.Length > 0)
                 {
                     this.RevitCommandSource = GetFilteresRevitCommand(this._allRevitCommands, value);
@@ -206,8 +211,8 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 if (item.ButtonID != null && item.ButtonID != string.Empty)
                 {
                     // The image source's string form is passed as the icon path, or an empty
-                    // string if there is no image. A null box from a failed build is left out of
-                    // the list.
+                    // string if there is no image, which leaves the box without an icon. A null
+                    // box from a failed build is left out of the list.
                     System.Windows.Controls.CheckBox cBox = CreateCustomCheckBox(item.ButtonName, item.ImageSource?.ToString()??string.Empty);
                     if (cBox != null)
                     {
@@ -326,15 +331,17 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 {
                     imagePath = imagePath.Replace("_light.png", "_dark.png");
                 }
-                // Any exception while loading the image or building the controls is caught below,
-                // and null is returned so the caller skips that command.
+                // An icon that cannot be loaded, such as an empty path, leaves the image empty so
+                // the command is still offered. Any other exception while building the controls is
+                // caught below, and null is returned so the caller skips that command.
                 Image image = new Image
                 {
-                    Source = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)),
                     Width = 20,
                     Height = 20,
                     Margin = new Thickness(5)
                 };
+                try { image.Source = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)); }
+                catch (Exception) { }
 
                 // Создаем TextBlock
                 TextBlock textBlock = new TextBlock

@@ -158,9 +158,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                     VisibilityLight = Visibility.Visible;
                 }
                 
-                // Icons are re-themed from the profile set, and then the current profile is pushed
-                // into the view again. During construction the service is still null, so this
-                // reload is skipped; the constructor performs it later, once the service exists.
+                // Pending slot edits are first written into the current profile, so the reload
+                // below keeps them. Icons are re-themed from the profile set, and then the current
+                // profile is pushed into the view again. During construction the service is still
+                // null, so this reload is skipped; the constructor performs it later, once the
+                // service exists.
+                if (_isChangeFlowProfile)
+                    SaveFlowProfile(FlowProfileName, ViewButtonProperties);
                 ThemeService.SetThemeStyleForIcons(GlobalDataApplication.CurrentUserProfiles);
                 _viewPropertiesService?.SetViewActiveFlowProfile(
                     GlobalDataApplication.CurrentFlowProfile);
@@ -413,9 +417,12 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 var newName = contentWindow.AddedProfileName;
                 // The new name goes straight into the shared profile and FlowProfileName together.
                 // A later SaveFlowProfile, which names the rebuilt profile from FlowProfileName,
-                // therefore keeps it.
+                // therefore keeps it. Pending slot edits are written into the profile before the
+                // view is reloaded from it.
                 GlobalDataApplication.CurrentFlowProfile.Name = newName;
                 FlowProfileName = newName;
+                if (_isChangeFlowProfile)
+                    SaveFlowProfile(FlowProfileName, ViewButtonProperties);
                 _viewPropertiesService?.SetViewActiveFlowProfile(
                     GlobalDataApplication.CurrentFlowProfile);
             }
@@ -1368,14 +1375,14 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         }
 
         /// <summary>
-        /// Any key other than Escape is ignored. Escape raises CloseWindow directly; it neither
-        /// saves nor re-reads the stored profiles.
+        /// Any key other than Escape is ignored. Escape acts as cancel: it re-reads the stored
+        /// profiles and closes without saving.
         /// </summary>
         internal void EscDown(object s,System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == System.Windows.Input.Key.Escape)
             {
-                OnCloseWindow();
+                OnCancelSettingCommand();
             }
         }
         #endregion

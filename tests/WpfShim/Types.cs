@@ -9,7 +9,7 @@ namespace System.Windows
         public bool? ShowDialog() => throw new NotSupportedException("WPF does not run under Mono");
     }
 
-    // Named by the watcher (003_PelbeRenWatcher): App's base and OnStartup argument, MessageBox in catch blocks.
+    // Named by the watcher (PelbeRenWatcher): App's base and OnStartup argument, MessageBox in catch blocks.
     public class Application { }
     public class StartupEventArgs { }
     public static class MessageBox

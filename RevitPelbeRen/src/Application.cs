@@ -78,7 +78,7 @@ namespace Revit.PelbeRen
             UIAppButtonData activationKeyButtonData = new UIAppButtonData("ActivationKey", "Активация\nключа", Assembly.GetExecutingAssembly().Location, _commandName);
             activationKeyButtonData.ToolTip = DescriptionButtons.ToolTipsCommand.ActivationLicenseKey;
             activationKeyButtonData.LongDescription = DescriptionButtons.LongDescriptionsCommand.ActivationLicenseKey;
-            activationKeyButtonData.CreatLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/activation_32x32.ico");
+            activationKeyButtonData.CreateLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/activation_32x32.ico");
             activationKeyButtonData.CreateSmallImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/activation_16x16.ico");
             // Only the activation button gets an availability class, so the host decides by that
             // class when the button can be pressed.
@@ -90,7 +90,7 @@ namespace Revit.PelbeRen
             UIAppButtonData settingButtonData = new UIAppButtonData("Setting", "Настройки", Assembly.GetExecutingAssembly().Location, _commandName);
             settingButtonData.ToolTip = DescriptionButtons.ToolTipsCommand.Settings;
             settingButtonData.LongDescription = DescriptionButtons.LongDescriptionsCommand.Settings;
-            settingButtonData.CreatLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/setting_32x32.ico");
+            settingButtonData.CreateLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/setting_32x32.ico");
             settingButtonData.CreateSmallImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/setting_16x16.ico");
             UIAppButton uiAppButtonSetting = new UIAppButton(ribbonPanel, settingButtonData);
 
@@ -99,7 +99,7 @@ namespace Revit.PelbeRen
             UIAppButtonData manualButtonData = new UIAppButtonData("ManualPelbeRen", "Справка", Assembly.GetExecutingAssembly().Location, _commandName);
             manualButtonData.ToolTip = DescriptionButtons.ToolTipsCommand.Manual;
             manualButtonData.LongDescription = DescriptionButtons.LongDescriptionsCommand.Manual;
-            manualButtonData.CreatLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/manual_32x32.ico");
+            manualButtonData.CreateLargeImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/manual_32x32.ico");
             manualButtonData.CreateSmallImage("pack://application:,,,/Revit.PelbeRen;component/Images/UiAppIcons/manual_16x16.ico");
             UIAppButton uiAppButtonManual = new UIAppButton(ribbonPanel, manualButtonData);
 

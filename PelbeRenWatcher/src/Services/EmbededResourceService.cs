@@ -11,10 +11,10 @@ namespace PelbeRenWatcher.Services
         {
             try
             {
-                Assembly _assembly = Assembly.GetExecutingAssembly();
-                var resName = _assembly.GetManifestResourceNames().FirstOrDefault(it => it.Contains(findFileName));
+                Assembly assembly = Assembly.GetExecutingAssembly();
+                var resName = assembly.GetManifestResourceNames().FirstOrDefault(it => it.Contains(findFileName));
 
-                using (var stream = _assembly.GetManifestResourceStream(resName))
+                using (var stream = assembly.GetManifestResourceStream(resName))
                 {
                     if (stream == null)
                         throw new FileNotFoundException($"Resource CryptographFile not found.");

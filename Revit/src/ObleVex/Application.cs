@@ -81,7 +81,7 @@ namespace Revit.ObleVex
                 "Активация\nключа",
                 Assembly.GetExecutingAssembly().Location,
                 _commandName);
-            activationKeyButtonData.CreatLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/activation_32x32.ico");
+            activationKeyButtonData.CreateLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/activation_32x32.ico");
             activationKeyButtonData.CreateSmallImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/activation_16x16.ico");
             var activationUIAppButton = new UIAppButton(ribbonPanel, activationKeyButtonData);
 
@@ -90,7 +90,7 @@ namespace Revit.ObleVex
                 "Настройки",
                 Assembly.GetExecutingAssembly().Location,
                 _commandName);
-            settingButtonData.CreatLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/setting_32x32.ico");
+            settingButtonData.CreateLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/setting_32x32.ico");
             settingButtonData.CreateSmallImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/setting_16x16.ico");
             var settingUIAppButton = new UIAppButton(ribbonPanel, settingButtonData);
 
@@ -99,7 +99,7 @@ namespace Revit.ObleVex
                 "Справка",
                 Assembly.GetExecutingAssembly().Location,
                 _commandName);
-            manualButtonData.CreatLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/manual_32x32.ico");
+            manualButtonData.CreateLargeImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/manual_32x32.ico");
             manualButtonData.CreateSmallImage("pack://application:,,,/Revit.ObleVex;component/Images/UiAppIcons/manual_16x16.ico");
             var manualUIAppButton = new UIAppButton(ribbonPanel, manualButtonData);
 

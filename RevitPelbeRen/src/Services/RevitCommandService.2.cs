@@ -55,9 +55,9 @@ namespace Revit.PelbeRen.Services
             List<WrapRevitRibbonItem> wrapRevitRibbons)
         {
             List<WrapRevitRibbonItem> result = new List<WrapRevitRibbonItem>();
-            foreach (var nextItemCollection in ribbonItemsCollection)
+            foreach (var nextRibbonItem in ribbonItemsCollection)
             {
-                if (IsHasItems(nextItemCollection))
+                if (IsHasItems(nextRibbonItem))
                 {
                     // The deeper level must see both the outer list and this level's findings to
                     // skip duplicates.
@@ -66,12 +66,12 @@ namespace Revit.PelbeRen.Services
                     maybe_next_with.AddRange(wrapRevitRibbons);
                     result.AddRange(GetIncludesItems(_ribbonItemsCollection, maybe_next_with));
                 }
-                else if (nextItemCollection is RibbonButton)
+                else if (nextRibbonItem is RibbonButton)
                 {
-                    if (wrapRevitRibbons.Concat(result).FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) == null)
+                    if (wrapRevitRibbons.Concat(result).FirstOrDefault(it => it.ButtonID == nextRibbonItem.Id) == null)
                     {
-                        result.Add(new WrapRevitRibbonItem(nextItemCollection.AutomationName, nextItemCollection.Id,
-                        nextItemCollection.Image, nextItemCollection.Cookie));
+                        result.Add(new WrapRevitRibbonItem(nextRibbonItem.AutomationName, nextRibbonItem.Id,
+                        nextRibbonItem.Image, nextRibbonItem.Cookie));
                     }
                 }
             }

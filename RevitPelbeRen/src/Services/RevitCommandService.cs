@@ -50,9 +50,9 @@ namespace Revit.PelbeRen.Services
         {
             var resulItemsCollection = new List<WrapRevitRibbonItem>();
 
-            foreach (RibbonItem nextItemCollection in ribbonItemsCollection)
+            foreach (RibbonItem nextRibbonItem in ribbonItemsCollection)
             {
-                if (IsHasItems(nextItemCollection))
+                if (IsHasItems(nextRibbonItem))
                 {
                     var listAddItems = new List<WrapRevitRibbonItem>();
                     listAddItems.AddRange(resulItemsCollection);
@@ -62,11 +62,11 @@ namespace Revit.PelbeRen.Services
                     continue;
                 }
 
-                if (nextItemCollection is RibbonButton)
+                if (nextRibbonItem is RibbonButton)
                 {
-                    if (wrapRevitRibbons.Concat(resulItemsCollection).FirstOrDefault(it => it.ButtonID == nextItemCollection.Id) is null)
+                    if (wrapRevitRibbons.Concat(resulItemsCollection).FirstOrDefault(it => it.ButtonID == nextRibbonItem.Id) is null)
                     {
-                        resulItemsCollection.Add(new WrapRevitRibbonItem(nextItemCollection.AutomationName, nextItemCollection.Id, nextItemCollection.Image, nextItemCollection.Cookie));
+                        resulItemsCollection.Add(new WrapRevitRibbonItem(nextRibbonItem.AutomationName, nextRibbonItem.Id, nextRibbonItem.Image, nextRibbonItem.Cookie));
                     }
                 }
             }

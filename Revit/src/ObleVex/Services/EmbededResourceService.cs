@@ -11,7 +11,7 @@ namespace Revit.ObleVex.Services
 {
     internal class EmbededResourceService
     {
-        internal static void CopyToFile( string targetFileName, string pathDirectory)
+        internal static void CopyToFile( string targetFileName, string targetFilePath)
         {
             var assembly = Assembly.GetExecutingAssembly();
             var resourceName = assembly.GetManifestResourceNames().FirstOrDefault(it => it.Contains(targetFileName));
@@ -21,7 +21,7 @@ namespace Revit.ObleVex.Services
             if (stream == null)
                 throw new FileNotFoundException("Embedded resource not found", targetFileName);
             
-            using var fileStream = new FileStream(pathDirectory, FileMode.Create, FileAccess.Write);
+            using var fileStream = new FileStream(targetFilePath, FileMode.Create, FileAccess.Write);
             stream.CopyTo(fileStream);
         }
 

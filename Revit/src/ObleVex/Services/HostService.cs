@@ -68,8 +68,8 @@ namespace Revit.ObleVex.Services
 
                 if (items.Length > 0)
                 {
-                    string processToStart = "PelbeRenWatcher";
-                    Process[] processes = Process.GetProcessesByName(processToStart);
+                    string watcherProcessName = "PelbeRenWatcher";
+                    Process[] processes = Process.GetProcessesByName(watcherProcessName);
 
                    
                     foreach (Process process in processes)

@@ -29,9 +29,9 @@ namespace Revit.ObleVex.Services
             foreach (RibbonTab nextRibbonTab in revitRibbon.Tabs)
             {
                 // Обработка панелей на вкладке Revit Ribbon
-                foreach (RibbonPanel nextRibboPanel in nextRibbonTab.Panels)
+                foreach (RibbonPanel nextRibbonPanel in nextRibbonTab.Panels)
                 {
-                    var ribbonItemsCollection = nextRibboPanel.Source.Items;
+                    var ribbonItemsCollection = nextRibbonPanel.Source.Items;
 
                     foreach (RibbonItem nextRibbonItem in ribbonItemsCollection)
                     {
@@ -82,10 +82,10 @@ namespace Revit.ObleVex.Services
             var wrapRevitRibbonItems = new List<WrapRevitRibbonItem>();
 
             // Цикл для проверки элементов в пакете
-            foreach (RibbonItem nextItemCollection in ribbonItemsCollection)
+            foreach (RibbonItem nextRibbonItem in ribbonItemsCollection)
             {
                 // Если объект является выпадающим списком или группой кнопок, то получаем все дочерние объекты
-                if (IsHasItems(nextItemCollection))
+                if (IsHasItems(nextRibbonItem))
                 {
                     // The nested call must see both the caller's list and what this level has
                     // gathered so far, so the two are merged into a temporary list used only for
@@ -100,13 +100,13 @@ namespace Revit.ObleVex.Services
                 else
                 {
                     // Если объект является кнопкой, то добавляем данные в список
-                    if (nextItemCollection is RibbonButton)
+                    if (nextRibbonItem is RibbonButton)
                     {
                         // Checks the list passed in and the buttons this same call has already
                         // added, so a button met twice at this level is returned once.
-                        if (wrapRevitRibbons.Concat(wrapRevitRibbonItems).FirstOrDefault(it => (it.ButtonID == nextItemCollection.Id)) == null)
+                        if (wrapRevitRibbons.Concat(wrapRevitRibbonItems).FirstOrDefault(it => (it.ButtonID == nextRibbonItem.Id)) == null)
                         {
-                            wrapRevitRibbonItems.Add(new(nextItemCollection.AutomationName, nextItemCollection.Id, nextItemCollection.Image, nextItemCollection.Cookie));
+                            wrapRevitRibbonItems.Add(new(nextRibbonItem.AutomationName, nextRibbonItem.Id, nextRibbonItem.Image, nextRibbonItem.Cookie));
                         }
                     }
                 }

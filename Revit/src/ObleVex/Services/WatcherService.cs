@@ -55,16 +55,16 @@ namespace Revit.ObleVex.Services
         /// <returns>Версия сборки</returns>
         internal string GetCurrentVersion()
         {
-            string pathVersionFile = "PelbeRenWatcher.exe";
+            string watcherExeName = "PelbeRenWatcher.exe";
 
             try
             {
                 // Путь до каталога утилиты Watcher
-                var pathFileVersion = Paths.GetWatcherPath();
+                var watcherDirectory = Paths.GetWatcherPath();
                 // GetAssemblyName throws if the file is missing or is not a .NET assembly. Either
                 // way the error is logged and an empty string is returned, which the update check
                 // treats as older than any listed version.
-                var assemblyname = AssemblyName.GetAssemblyName(Path.Combine(pathFileVersion, pathVersionFile));
+                var assemblyname = AssemblyName.GetAssemblyName(Path.Combine(watcherDirectory, watcherExeName));
                 var version = assemblyname.Version;
 
                 return version.ToString();

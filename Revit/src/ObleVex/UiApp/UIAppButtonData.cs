@@ -54,7 +54,7 @@ namespace Revit.ObleVex.UiApp
         /// <summary>
         /// Устанавливает картинку для кнопки по вертикали
         /// </summary>
-        public void CreatLargeImage(string path)
+        public void CreateLargeImage(string path)
         {
             // A pack URI resolves only if the named assembly and resource exist; otherwise
             // building the image throws.

@@ -126,7 +126,7 @@ namespace Revit.ObleVex.Models.Paths
         {
             // Returns an empty string when the check fails; otherwise the log file always exists
             // on return.
-            var licensePath = string.Empty;
+            var logFilePath = string.Empty;
             if (Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) != null)
             {
                 // Logs go to a "Log" subfolder of the per-version plugin folder.
@@ -135,20 +135,20 @@ namespace Revit.ObleVex.Models.Paths
                 {
                     Directory.CreateDirectory(dirPath);
                 }
-                licensePath = Path.Combine(dirPath, @"Log.txt");
+                logFilePath = Path.Combine(dirPath, @"Log.txt");
                 // An empty Log.txt is created only if missing, so existing log content is never
                 // truncated.
-                if (!File.Exists(licensePath))
+                if (!File.Exists(logFilePath))
                 {
-                    using (FileStream fs = File.Create(licensePath))
+                    using (FileStream fs = File.Create(logFilePath))
                     {
                         // FileStream.Name gives the full path; the using block closes the handle
                         // at once so later writers can open the file.
-                        licensePath = fs.Name;
+                        logFilePath = fs.Name;
                     }
                 }
             }
-            return licensePath;
+            return logFilePath;
         }
 
         /// <summary>
@@ -164,17 +164,17 @@ namespace Revit.ObleVex.Models.Paths
             {
                 Directory.CreateDirectory(dirPathLocal);
             }
-            var licensePath = Path.Combine(PATH_APPDATA_LOCAL_DIRECTORY, COMMON_PLUGIN_NAME, ACTUAL_VERSION_FILE_NAME);
+            var actualVersionFilePath = Path.Combine(PATH_APPDATA_LOCAL_DIRECTORY, COMMON_PLUGIN_NAME, ACTUAL_VERSION_FILE_NAME);
             // Creates an empty file when missing, so readers of this JSON file must cope with
             // zero-length content.
-            if (!File.Exists(licensePath))
+            if (!File.Exists(actualVersionFilePath))
             {
-                using (FileStream fs = File.Create(licensePath))
+                using (FileStream fs = File.Create(actualVersionFilePath))
                 {
-                    licensePath = fs.Name;
+                    actualVersionFilePath = fs.Name;
                 }
             }
-            return licensePath;
+            return actualVersionFilePath;
         }
 
         internal static string GetWatcherPath()

@@ -48,12 +48,12 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 // every name. Turning it off reapplies the current FilterText.
                 if (value)
                 {
-                    RevitCommandSource = GetFilteresRevitCommand(
+                    RevitCommandSource = GetFilteredRevitCommand(
                         _allRevitCommands.Where(it => it.IsChecked.GetValueOrDefault()).ToList(), string.Empty);
                 }
                 else
                 {
-                    RevitCommandSource = GetFilteresRevitCommand(_allRevitCommands, FilterText);
+                    RevitCommandSource = GetFilteredRevitCommand(_allRevitCommands, FilterText);
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 }
                 if (value != null && value.Length > 0)
                 {
-                    RevitCommandSource = GetFilteresRevitCommand(_allRevitCommands, value);
+                    RevitCommandSource = GetFilteredRevitCommand(_allRevitCommands, value);
                 }
                 else
                 {
@@ -95,7 +95,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         public AddRevitCommand_ViewModel(string buttonId = "", List<WrapRevitRibbonItem> allRevitRibbonItems = null)
         {
             _allRevitRibbonItems = allRevitRibbonItems ?? new List<WrapRevitRibbonItem>();
-            RevitCommandSource = GetRevitCommandes();
+            RevitCommandSource = GetRevitCommands();
             _buttonId = buttonId;
             // Checking happens after RevitCommandSource is built, so the Checked handler already
             // exists and clears any other box. Only the first box whose ButtonID matches is
@@ -114,7 +114,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             foreach (var child in _allRevitCommands)
             {
                 var wrap = child.Tag as WrapRevitRibbonItem;
-                // The Tag is always set by GetRevitCommandes, so the cast holds for every box in
+                // The Tag is always set by GetRevitCommands, so the cast holds for every box in
                 // _allRevitCommands.
                 if (wrap.ButtonID == buttonId)
                 {
@@ -144,7 +144,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             OnCloseWindow();
         }
 
-        private List<CheckBox> GetRevitCommandes()
+        private List<CheckBox> GetRevitCommands()
         {
             foreach (var revitRibbonItem in _allRevitRibbonItems)
             {
@@ -201,7 +201,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             return null;
         }
 
-        private List<CheckBox> GetFilteresRevitCommand(List<CheckBox> allRevitCommands, string value)
+        private List<CheckBox> GetFilteredRevitCommand(List<CheckBox> allRevitCommands, string value)
         {
             var checkBoxs = new List<CheckBox>();
             foreach (var checkBox in allRevitCommands)
@@ -252,7 +252,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             {
                 Orientation = Orientation.Horizontal
             };
-            // The image must stay before the text; GetFilteresRevitCommand reads the first
+            // The image must stay before the text; GetFilteredRevitCommand reads the first
             // TextBlock child as the name.
             stackPanel.Children.Add(image);
             stackPanel.Children.Add(textBlock);

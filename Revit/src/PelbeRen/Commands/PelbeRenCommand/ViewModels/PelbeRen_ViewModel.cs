@@ -311,17 +311,17 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.ViewModels
         }
         /// <summary>
         /// Wheel down (negative Delta) moves to the profile whose Index is one higher, and any
-        /// other Delta moves one lower. Example with three profiles: lenght is 2, so from index 2 a
+        /// other Delta moves one lower. Example with three profiles: lastIndex is 2, so from index 2 a
         /// further wheel-down does nothing, and from index 0 a wheel-up does nothing.
         /// </summary>
         public void EventMouseWheel(object sender, MouseWheelEventArgs e)
         {
 
-            int lenght = GlobalDataApplication.CurrentUserProfiles.FlowProfiles.Count - 1;
+            int lastIndex = GlobalDataApplication.CurrentUserProfiles.FlowProfiles.Count - 1;
 
             if (e.Delta < 0)
             {
-                if (IndexSelectedProfile < lenght)
+                if (IndexSelectedProfile < lastIndex)
                 {
                     // FirstOrDefault runs right away, so it reads IndexSelectedProfile before the
                     // increment below. From index 0 it fetches Index 1, and only then does the

@@ -92,11 +92,11 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 // FilterText is reapplied to the full list; a null filter also matches everything.
                 if (value)
                 {
-                    this.RevitCommandSource = this.GetFilteresRevitCommand(this._allRevitCommands.Where(it => it.IsChecked.GetValueOrDefault()).ToList(), string.Empty);
+                    this.RevitCommandSource = this.GetFilteredRevitCommand(this._allRevitCommands.Where(it => it.IsChecked.GetValueOrDefault()).ToList(), string.Empty);
                 }
                 else
                 {
-                    this.RevitCommandSource = GetFilteresRevitCommand(this._allRevitCommands, this.FilterText);
+                    this.RevitCommandSource = GetFilteredRevitCommand(this._allRevitCommands, this.FilterText);
                 }
             }
         }
@@ -121,7 +121,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 }
                 if (value != null && value.Length > 0)
                 {
-                    this.RevitCommandSource = GetFilteresRevitCommand(this._allRevitCommands, value);
+                    this.RevitCommandSource = GetFilteredRevitCommand(this._allRevitCommands, value);
                 }
                 else
                 {
@@ -131,14 +131,14 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         }
 
         /// <summary>
-        /// Order matters here. The ribbon items must be stored before GetRevitCommandes builds the
+        /// Order matters here. The ribbon items must be stored before GetRevitCommands builds the
         /// boxes, and the boxes must exist before CheckActiveButtonItem can tick the one matching
         /// buttonId. A null item list becomes an empty one, so the dialog then shows no commands.
         /// </summary>
         public AddRevitCommand_ViewModel(string buttonId = "", List<WrapRevitRibbonItem> allRevitRibbonItems = null)
         {
             this._allRevitRibbonItems = allRevitRibbonItems!=null?allRevitRibbonItems:new List<WrapRevitRibbonItem>();
-            this.RevitCommandSource = this.GetRevitCommandes();
+            this.RevitCommandSource = this.GetRevitCommands();
             this._buttonId = buttonId;
             if(!string.IsNullOrEmpty(buttonId))
             {
@@ -158,7 +158,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         {
             foreach (System.Windows.Controls.CheckBox item in this._allRevitCommands)
             {
-                // The cast cannot fail for boxes built by GetRevitCommandes, because each gets its
+                // The cast cannot fail for boxes built by GetRevitCommands, because each gets its
                 // wrapped item as Tag. The loop stops at the first id match, since only one box
                 // may be ticked.
                 WrapRevitRibbonItem wrap = item.Tag as WrapRevitRibbonItem;
@@ -203,7 +203,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         /// <summary>
         /// Создаем команды Ревита, представленные в виде CheckBox
         /// </summary>
-        private List<System.Windows.Controls.CheckBox> GetRevitCommandes()
+        private List<System.Windows.Controls.CheckBox> GetRevitCommands()
         {
             foreach (var item in this._allRevitRibbonItems)
             {
@@ -286,7 +286,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         /// <summary>
         /// Назначение источника для отображения кнопок
         /// </summary>
-        private List<System.Windows.Controls.CheckBox> GetFilteresRevitCommand(List<System.Windows.Controls.CheckBox> allRevitCommands, string value)
+        private List<System.Windows.Controls.CheckBox> GetFilteredRevitCommand(List<System.Windows.Controls.CheckBox> allRevitCommands, string value)
         {
             // A box matches when the first TextBlock in its StackPanel content contains the filter
             // text after both are upper-cased. For example, "wall" becomes "WALL" and matches

@@ -11,9 +11,7 @@ namespace PelbeRenWatcher.Models
         {
             List<string> paths = new List<string>();
 
-            var revitVersion = new RevitVersion();
-
-            foreach (var version in revitVersion.Versions)
+            foreach (var version in new RevitVersion().Versions)
             {
 
                 string currentPath = Path.Combine(_path_dir_to_addins, version, "PelbeRen");

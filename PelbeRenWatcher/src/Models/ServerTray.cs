@@ -23,8 +23,7 @@ namespace PelbeRenWatcher.Models
 
             using (StreamReader reader = new StreamReader(server))
             {
-                StreamWriter writer = new StreamWriter(server) { AutoFlush = true };
-                using (writer)
+                using (StreamWriter writer = new StreamWriter(server) { AutoFlush = true })
                 {
                     string command = await reader.ReadLineAsync();
 
@@ -49,11 +48,7 @@ namespace PelbeRenWatcher.Models
 
         public bool UpdatePelbeRen()
         {
-            string ProcessName = "Revit";
-
-            Process[] processesRevit = Process.GetProcessesByName(ProcessName);
-
-            foreach (Process process in processesRevit)
+            foreach (Process process in Process.GetProcessesByName("Revit"))
             {
                 process.Kill();
             }

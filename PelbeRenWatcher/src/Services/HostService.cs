@@ -54,14 +54,12 @@ namespace PelbeRenWatcher.Services
 
                 if (file != null)
                 {
-                    string tempFilePath = Path.GetTempPath();
-                    string fullNamePathToDownloadFile = Path.Combine(tempFilePath, file.Name);
+                    string fullNamePathToDownloadFile = Path.Combine(Path.GetTempPath(), file.Name);
 
                     try
                     {
                         _ftpClient.DownloadFile(fullNamePathToDownloadFile, file.FullName);
-                        AssemblyName assemblyname = AssemblyName.GetAssemblyName(fullNamePathToDownloadFile);
-                        return assemblyname.Version.ToString();
+                        return AssemblyName.GetAssemblyName(fullNamePathToDownloadFile).Version.ToString();
 
                     }
                     catch (Exception)

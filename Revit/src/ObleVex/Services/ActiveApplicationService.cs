@@ -39,8 +39,7 @@ namespace Revit.ObleVex.Services
             }
             catch
             {
-                var warningWindow = WindowService.CreateMessageWindow("Ошибка", $"Не удалось получть активный вид");
-                warningWindow.ShowDialog();
+                WindowService.CreateMessageWindow("Ошибка", $"Не удалось получть активный вид").ShowDialog();
                 return string.Empty;
             }
         }
@@ -54,16 +53,13 @@ namespace Revit.ObleVex.Services
                 {
                     GetWindowThreadProcessId(hwnd, out uint pid);
 
-                    Process p = Process.GetProcessById((int)pid);
-
-                    return p;
+                    return Process.GetProcessById((int)pid);
                 }
                 return null;
             }
             catch
             {
-                var warningWindow = WindowService.CreateMessageWindow("Ошибка", $"Не удалось получть активный документ");
-                warningWindow.ShowDialog();
+                WindowService.CreateMessageWindow("Ошибка", $"Не удалось получть активный документ").ShowDialog();
                 return null;
             }
         }

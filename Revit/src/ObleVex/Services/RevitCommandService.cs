@@ -31,9 +31,7 @@ namespace Revit.ObleVex.Services
                 // Обработка панелей на вкладке Revit Ribbon
                 foreach (RibbonPanel nextRibbonPanel in nextRibbonTab.Panels)
                 {
-                    var ribbonItemsCollection = nextRibbonPanel.Source.Items;
-
-                    foreach (RibbonItem nextRibbonItem in ribbonItemsCollection)
+                    foreach (RibbonItem nextRibbonItem in nextRibbonPanel.Source.Items)
                     {
                         // Если объект является выпадающим списком или группой кнопок, то получаем все дочерние объекты
                         if (IsHasItems(nextRibbonItem))

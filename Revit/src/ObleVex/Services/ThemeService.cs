@@ -69,13 +69,11 @@ namespace Revit.ObleVex.Services
                     {
                         if (nextFlowButton != null && currentTheme == "Светлая")
                         {
-                            var newStrPath = nextFlowButton.PathToIcon.Replace(DarkThemePrefix, LightThemePrefix);
-                            nextFlowButton.PathToIcon = newStrPath;
+                            nextFlowButton.PathToIcon = nextFlowButton.PathToIcon.Replace(DarkThemePrefix, LightThemePrefix);
                         }
                         else if (nextFlowButton != null && currentTheme == "Темная")
                         {
-                            var newStrPath = nextFlowButton.PathToIcon.Replace(LightThemePrefix, DarkThemePrefix);
-                            nextFlowButton.PathToIcon = newStrPath;
+                            nextFlowButton.PathToIcon = nextFlowButton.PathToIcon.Replace(LightThemePrefix, DarkThemePrefix);
                         }
                     }
                 }
@@ -87,13 +85,11 @@ namespace Revit.ObleVex.Services
                     // are the same objects as in the argument, the second replace changes nothing.
                     if (nextFlowButton != null && currentTheme == "Светлая")
                     {
-                        var newStrPath = nextFlowButton.PathToIcon.Replace(DarkThemePrefix, LightThemePrefix);
-                        nextFlowButton.PathToIcon = newStrPath;
+                        nextFlowButton.PathToIcon = nextFlowButton.PathToIcon.Replace(DarkThemePrefix, LightThemePrefix);
                     }
                     else if (nextFlowButton != null && currentTheme == "Темная")
                     {
-                        var newStrPath = nextFlowButton.PathToIcon.Replace(LightThemePrefix, DarkThemePrefix);
-                        nextFlowButton.PathToIcon = newStrPath;
+                        nextFlowButton.PathToIcon = nextFlowButton.PathToIcon.Replace(LightThemePrefix, DarkThemePrefix);
                     }
                 }
 

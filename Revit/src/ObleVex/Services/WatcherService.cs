@@ -64,10 +64,7 @@ namespace Revit.ObleVex.Services
                 // GetAssemblyName throws if the file is missing or is not a .NET assembly. Either
                 // way the error is logged and an empty string is returned, which the update check
                 // treats as older than any listed version.
-                var assemblyname = AssemblyName.GetAssemblyName(Path.Combine(watcherDirectory, watcherExeName));
-                var version = assemblyname.Version;
-
-                return version.ToString();
+                return AssemblyName.GetAssemblyName(Path.Combine(watcherDirectory, watcherExeName)).Version.ToString();
             }
             catch (Exception ex)
             {

@@ -17,24 +17,20 @@ namespace Revit.ObleVex.Services
         /// </summary>
         internal static Window CreateMessageWindow(string message, string description, int codeError = -1)
         {
-            var windowMessage = new MessageWindow(message, description, codeError)
+            return new MessageWindow(message, description, codeError)
             {
                 Width = 400,
                 Height = 250,
             };
-
-            return windowMessage;
         }
 
         internal static Window CreateMessageWindow(ErrorCode errorCode)
         {
-            var windowMessage = new MessageWindow(errorCode.Title, errorCode.Description, errorCode.Code)
+            return new MessageWindow(errorCode.Title, errorCode.Description, errorCode.Code)
             {
                 Width = 400,
                 Height = 250,                
             };
-
-            return windowMessage;
         }
     }
 }

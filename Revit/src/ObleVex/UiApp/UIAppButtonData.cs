@@ -58,16 +58,14 @@ namespace Revit.ObleVex.UiApp
         {
             // A pack URI resolves only if the named assembly and resource exist; otherwise
             // building the image throws.
-            BitmapImage pushButtonBitmapImage = new BitmapImage(new Uri(path));
-            _pushButtonData.LargeImage = pushButtonBitmapImage;
+            _pushButtonData.LargeImage = new BitmapImage(new Uri(path));
         }
         /// <summary>
         /// Устанавливает маленькую картинку для кнопки по горизонтали
         /// </summary>
         public void CreateSmallImage(string path)
         {
-            BitmapImage pushButtonBitmapImage = new BitmapImage(new Uri(path));
-            _pushButtonData.Image = pushButtonBitmapImage;
+            _pushButtonData.Image = new BitmapImage(new Uri(path));
         }
         #endregion
 

@@ -12,8 +12,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand
         /// </summary>
         internal void GetPelbeRenSetting()
         {
-            var settingView = new Setting_View();
-            settingView.ShowDialog();
+            new Setting_View().ShowDialog();
         }
     }
 }

@@ -169,10 +169,8 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.ViewModels
         {
             if (GlobalDataApplication.CurrentFlowProfile != null)
             {
-                var commandId = GlobalDataApplication.CurrentFlowProfile.Buttons.
-                    FirstOrDefault(it => it.IndexRow == row && it.IndexColumn == col)?.CommandIdButton;
-
-                ExecuteRevitCommandId(commandId);
+                ExecuteRevitCommandId(GlobalDataApplication.CurrentFlowProfile.Buttons.
+                    FirstOrDefault(it => it.IndexRow == row && it.IndexColumn == col)?.CommandIdButton);
             }
         }
 
@@ -201,15 +199,13 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.ViewModels
                     }
                     else
                     {
-                        var warningWindow = WindowService.CreateMessageWindow("Инфо", "Данная команда не может быть выполнена", -1);
-                        warningWindow.ShowDialog();
+                        WindowService.CreateMessageWindow("Инфо", "Данная команда не может быть выполнена", -1).ShowDialog();
                     }
                 }
             }
             catch (Exception)
             {
-                var warningWindow = WindowService.CreateMessageWindow(ErrorCodesService.OperationNotAvailable);
-                warningWindow.ShowDialog();
+                WindowService.CreateMessageWindow(ErrorCodesService.OperationNotAvailable).ShowDialog();
 
             }
         }

@@ -38,8 +38,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenCommand.Views
             // from being treated as still open while the settings command runs.
             Close();
             GlobalDataApplication.PelbeRenViewIsOpening = false;
-            PelbeRenSettingsCommand s = new PelbeRenSettingsCommand();
-            s.GetPelbeRenSetting();
+            new PelbeRenSettingsCommand().GetPelbeRenSetting();
         }
     }
 }

@@ -318,12 +318,11 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         {
             try
             {
-                string styleCurrent = GlobalDataApplication.CurrentUserProfiles.ThemeStyle;
                 // The icon suffix is swapped to match the theme. In the light theme
                 // "door_dark.png" becomes "door_light.png", and in any other theme
                 // "door_light.png" becomes "door_dark.png". Paths without either suffix are
                 // unchanged.
-                if(styleCurrent == "Светлая")
+                if(GlobalDataApplication.CurrentUserProfiles.ThemeStyle == "Светлая")
                 {
                     imagePath = imagePath.Replace("_dark.png", "_light.png");
                 }
@@ -361,12 +360,10 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 stackPanel.Children.Add(textBlock);
 
                 // Создаем CheckBox и добавляем StackPanel как его содержимое
-                System.Windows.Controls.CheckBox checkBox = new System.Windows.Controls.CheckBox
+                return new System.Windows.Controls.CheckBox
                 {
                     Content = stackPanel
                 };
-
-                return checkBox;
             }
             catch (Exception)
             {

@@ -428,10 +428,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             }
             else
             {
-                var messageWindow = WindowService
-                                    .CreateMessageWindow
-                                    (ErrorCodesService.InvalidProfileName);
-                messageWindow.ShowDialog();
+                WindowService.CreateMessageWindow(ErrorCodesService.InvalidProfileName).ShowDialog();
             }
         }
 
@@ -448,10 +445,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
             {
                 if (!contentWindow.CancelButton)
                 {
-                    var messageWindow = WindowService
-                                        .CreateMessageWindow
-                                        (ErrorCodesService.InvalidProfileName);
-                    messageWindow.ShowDialog();
+                    WindowService.CreateMessageWindow(ErrorCodesService.InvalidProfileName).ShowDialog();
                 }
             }
             else
@@ -482,10 +476,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
                 }
                 else
                 {
-                    var messageWindow = WindowService
-                                        .CreateMessageWindow
-                                        (ErrorCodesService.ProfileOverflow);
-                    messageWindow.ShowDialog();
+                    WindowService.CreateMessageWindow(ErrorCodesService.ProfileOverflow).ShowDialog();
                 }
             }
         }
@@ -508,10 +499,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
 
                 if (profileCount == 1)
                 {
-                    var messageWindow = WindowService
-                                        .CreateMessageWindow
-                                        (ErrorCodesService.DeleteLastProfile);
-                    messageWindow.ShowDialog();
+                    WindowService.CreateMessageWindow(ErrorCodesService.DeleteLastProfile).ShowDialog();
                 }
                 else
                 {
@@ -559,8 +547,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         {
             for (var i = indexSelectedProfile; i < countProfiles; i++)
             {
-                var flowProfile = GlobalDataApplication.CurrentUserProfiles.FlowProfiles[i];
-                flowProfile.Index = i;
+                GlobalDataApplication.CurrentUserProfiles.FlowProfiles[i].Index = i;
             }
         }
 
@@ -570,8 +557,7 @@ namespace Revit.PelbeRen.Commands.PelbeRenSettingCommand.ViewModels
         /// </summary>
         private void OnResetButtonsCurrentProfile()
         {
-            var resetFlowProfile = GlobalDataApplication.CurrentFlowProfile;
-            ResetFlowButtons(resetFlowProfile);
+            ResetFlowButtons(GlobalDataApplication.CurrentFlowProfile);
             _viewPropertiesService!.SetViewActiveFlowProfile(
                         GlobalDataApplication.CurrentFlowProfile);
         }
